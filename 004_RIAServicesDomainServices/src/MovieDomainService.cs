@@ -3,6 +3,7 @@ namespace RIAServices.DomainServices {
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
     using System.Data;
+    using System.Data.Entity;
     using System.Linq;
     using System.ServiceModel.DomainServices.EntityFramework;
     using System.ServiceModel.DomainServices.Hosting;

@@ -1,10 +1,16 @@
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmSchemaAttribute()]
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipAttribute("MovieRentalDBModel", "FK_Movie_Category", "Category", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.One, typeof(RIAServices.DomainServices.Category), "Movie", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.Many, typeof(RIAServices.DomainServices.Movie), true)]
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipAttribute("MovieRentalDBModel", "FK_RentalHistory_Employee", "Employee", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.One, typeof(RIAServices.DomainServices.Employee), "RentalHistory", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.Many, typeof(RIAServices.DomainServices.RentalHistory), true)]
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipAttribute("MovieRentalDBModel", "FK_RentalHistory_Member", "Member", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.One, typeof(RIAServices.DomainServices.Member), "RentalHistory", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.Many, typeof(RIAServices.DomainServices.RentalHistory), true)]
+[assembly: System.Data.Entity.Core.Objects.DataClasses.EdmRelationshipAttribute("MovieRentalDBModel", "FK_RentalHistory_Movie", "Movie", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.One, typeof(RIAServices.DomainServices.Movie), "RentalHistory", System.Data.Entity.Core.Metadata.Edm.RelationshipMultiplicity.Many, typeof(RIAServices.DomainServices.RentalHistory), true)]
+
 namespace RIAServices.DomainServices {
     using System;
     using System.ComponentModel;
     using System.ComponentModel.DataAnnotations;
-    using System.Data.EntityClient;
-    using System.Data.Objects;
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.EntityClient;
+    using System.Data.Entity.Core.Objects;
+    using System.Data.Entity.Core.Objects.DataClasses;
     using System.Runtime.Serialization;
     using System.Xml.Serialization;
 

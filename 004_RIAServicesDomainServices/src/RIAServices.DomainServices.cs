@@ -3,11 +3,11 @@ namespace RIAServices.DomainServices
 {
     using System;
 
-    using System.Data.Objects.DataClasses;
+    using System.Data.Entity.Core.Objects.DataClasses;
 
     using System.ComponentModel;
 
-    using System.Data.EntityClient;
+    using System.Data.Entity.Core.EntityClient;
 
     using System.ComponentModel.DataAnnotations;
 

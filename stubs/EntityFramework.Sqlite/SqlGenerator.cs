@@ -28,7 +28,7 @@ namespace EntityFramework.Sqlite
             var generator = new SqlGenerator(command);
             foreach (var parameter in tree.Parameters)
             {
-                command.Parameters.Add(new SqliteParameter("@" + parameter.Key, DbTypeOf(parameter.Value)));
+                command.Parameters.Add(new SqliteParameter(parameter.Key, DbTypeOf(parameter.Value)));
             }
             var query = tree as DbQueryCommandTree;
             if (query != null) return generator.Select(query.Query);
@@ -59,18 +59,8 @@ namespace EntityFramework.Sqlite
         {
             string table = Table(tree.Target);
             dmlTarget = tree.Target.VariableName;
-            var sets = tree.SetClauses.Cast<DbSetClause>().Select(s => Scalar(s.Property) + " = " + Scalar(s.Value)).ToList();
-            if (sets.Count == 0)
-            {
-                // Nothing to change, but EF still expects the row to be counted.
-                sets.Add("rowid = rowid");
-            }
-            string sql = "UPDATE " + table + " SET " + string.Join(", ", sets) + " WHERE " + Scalar(tree.Predicate) + ";";
-            if (tree.Returning != null)
-            {
-                sql += " SELECT " + Columns(tree.Returning) + " FROM " + table + " WHERE " + Scalar(tree.Predicate) + ";";
-            }
-            return sql;
+            var sets = tree.SetClauses.Cast<DbSetClause>().Select(s => Scalar(s.Property) + " = " + Scalar(s.Value));
+            return "UPDATE " + table + " SET " + string.Join(", ", sets) + " WHERE " + Scalar(tree.Predicate) + ";";
         }
 
         private string Delete(DbDeleteCommandTree tree)
@@ -113,9 +103,6 @@ namespace EntityFramework.Sqlite
                         .Select((sql, i) => sql + " AS " + Quote(names[i]));
                     string from = "SELECT " + string.Join(", ", columns) + " FROM " + From(group.Input.Expression, group.Input.VariableName);
                     return group.Keys.Count == 0 ? from : from + " GROUP BY " + string.Join(", ", group.Keys.Select(Scalar));
-                case DbExpressionKind.Limit:
-                    var limit = (DbLimitExpression)e;
-                    return "SELECT * FROM (" + Select(limit.Argument) + ") LIMIT " + Scalar(limit.Limit);
                 default:
                     throw new NotSupportedException("SQLite stand-in: relational expression " + e.ExpressionKind);
             }
@@ -181,10 +168,8 @@ namespace EntityFramework.Sqlite
                     return "(" + Scalar(((DbIsNullExpression)e).Argument) + " IS NULL)";
                 case DbExpressionKind.Function:
                     var function = (DbFunctionExpression)e;
-                    string name = function.Function.Name == "ToLower" ? "LOWER"
-                        : function.Function.Name == "ToUpper" ? "UPPER" : null;
-                    if (name == null) throw new NotSupportedException("SQLite stand-in: function " + function.Function.Name);
-                    return name + "(" + string.Join(", ", function.Arguments.Select(Scalar)) + ")";
+                    if (function.Function.Name != "ToLower") throw new NotSupportedException("SQLite stand-in: function " + function.Function.Name);
+                    return "LOWER(" + Scalar(function.Arguments[0]) + ")";
                 default:
                     throw new NotSupportedException("SQLite stand-in: expression " + e.ExpressionKind);
             }

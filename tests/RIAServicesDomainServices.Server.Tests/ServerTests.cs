@@ -8,6 +8,7 @@ using Xunit;
 
 namespace RIAServicesDomainServices.Server.Tests
 {
+    [Collection("Database")]
     public class ServerTests
     {
         public ServerTests()

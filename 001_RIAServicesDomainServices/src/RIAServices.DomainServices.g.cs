@@ -8,7 +8,6 @@ using System.Collections;
 using System.Windows;
 using System.Xml.Serialization;
 using System.ServiceModel.DomainServices.Client;
-using System.ServiceModel.DomainServices.Client.ApplicationServices;
 
 namespace RIAServices.DomainServices {
     [DataContractAttribute(Namespace="http://schemas.datacontract.org/2004/07/RIAServices.DomainServices")]

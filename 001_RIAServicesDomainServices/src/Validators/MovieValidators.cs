@@ -30,9 +30,9 @@ namespace RIAServices.DomainServices.Validators
             string trailer = validationContext.MemberName == "TrailerLocation" ? trailerOrDirector : movie.TrailerLocation ;
             string director = validationContext.MemberName == "Director" ? trailerOrDirector : movie.Director;
 
-            // Only a non-empty trailer with an empty director fails; an empty trailer, or both
-            // filled in, passes.
-            if (trailer.Length > 0 && director.Length == 0)
+            // Only a non-empty trailer with an empty director fails; an empty or null trailer, or
+            // both filled in, passes. A null value counts as empty.
+            if (!string.IsNullOrEmpty(trailer) && string.IsNullOrEmpty(director))
             {
                 // Both member names are reported so the error appears on each of the paired
                 // fields.
@@ -51,7 +51,7 @@ namespace RIAServices.DomainServices.Validators
         public static ValidationResult RecentMovieCheck(Movie movie)
         {
             if (movie.Director.Length > 0 && movie.Title.Length > 0
-                && movie.DatePublished > new DateTime(2010, 1, 1) && movie.TrailerLocation.Length == 0)
+                && movie.DatePublished > new DateTime(2010, 1, 1) && string.IsNullOrEmpty(movie.TrailerLocation))
             {
                 // No member names are given, so this error belongs to the whole movie rather than
                 // one field.

@@ -337,6 +337,7 @@ namespace RIAServices.DomainServices.Validators
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
+    using System.ServiceModel.DomainServices.Client;
     
     
     /// <summary>
@@ -425,7 +426,7 @@ namespace RIAServices.DomainServices.Validators
             if ((((movie.Director.Length > 0) 
                         && (movie.Title.Length > 0)) 
                         && ((movie.DatePublished > new DateTime(2010, 1, 1)) 
-                        && (movie.TrailerLocation.Length == 0))))
+                        && string.IsNullOrEmpty(movie.TrailerLocation))))
             {
                 return new ValidationResult("If you know the director and the title, and the movie is recent, you must fill out a location for the trailer.");
             }

@@ -85,11 +85,18 @@ namespace System.ServiceModel.DomainServices.Hosting
                 body = new XElement("Fault", ex.Message);
             }
             byte[] bytes = Encoding.UTF8.GetBytes(body.ToString());
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/xml; charset=utf-8";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            try
+            {
+                context.Response.StatusCode = status;
+                context.Response.ContentType = "application/xml; charset=utf-8";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The host was closed or the client went away before the answer was written.
+            }
         }
 
         /// <summary>The answer's body, or null when the path names no operation of this service.</summary>

@@ -423,8 +423,8 @@ namespace RIAServices.DomainServices.Validators
             // We know the movie is not null because this is a MOVIE validator.
             // If we know the director and the title, and the movie is recent,
             // and there is no trailer, then we must return a validation error.
-            if ((((movie.Director.Length > 0) 
-                        && (movie.Title.Length > 0)) 
+            if (((!string.IsNullOrEmpty(movie.Director) 
+                        && !string.IsNullOrEmpty(movie.Title)) 
                         && ((movie.DatePublished > new DateTime(2010, 1, 1)) 
                         && string.IsNullOrEmpty(movie.TrailerLocation))))
             {

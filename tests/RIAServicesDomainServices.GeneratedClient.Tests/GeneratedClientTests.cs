@@ -94,6 +94,18 @@ namespace RIAServicesDomainServices.Client.Tests
         }
 
         [Fact]
+        public void ValidatorsCountAnUnsetDirectorOrTitleAsEmpty()
+        {
+            var refused = Assert.Throws<ValidationException>(() => new Movie { TrailerLocation = "http://example.org/alien" });
+            Assert.Equal("If a trailer is available, the director must be filled out.", refused.Message);
+            var movie = new Movie { Director = "Ridley Scott", TrailerLocation = "http://example.org/alien" };
+            movie.TrailerLocation = null;
+            Assert.Null(movie.TrailerLocation);
+            var untitled = new Movie { Director = "Ridley Scott", DatePublished = new DateTime(2011, 1, 1) };
+            Assert.Equal(ValidationResult.Success, RIAServices.DomainServices.Validators.MovieValidators.RecentMovieCheck(untitled));
+        }
+
+        [Fact]
         public void ChangeThatTheServerRefusesKeepsItsError()
         {
             var category = Seed();

@@ -79,6 +79,13 @@ namespace RIAServicesDomainServices.Client.Tests
         }
 
         [Fact]
+        public void RecentMovieCheckCountsAnUnsetDirectorAsUnknown()
+        {
+            var movie = new Movie { DatePublished = new DateTime(2011, 1, 1) };
+            Assert.Equal(ValidationResult.Success, RIAServices.DomainServices.Validators.MovieValidators.RecentMovieCheck(movie));
+        }
+
+        [Fact]
         public void TitleAlreadyExistsAnswersWithAndWithoutCallback()
         {
             var category = Seed();

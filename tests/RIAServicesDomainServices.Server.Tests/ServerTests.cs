@@ -145,6 +145,15 @@ namespace RIAServicesDomainServices.Server.Tests
         }
 
         [Fact]
+        public void RecentMovieCheckCountsAnUnsetDirectorOrTitleAsUnknown()
+        {
+            var movie = new Movie { Title = "Alien", DatePublished = new DateTime(2011, 1, 1) };
+            Assert.Equal(ValidationResult.Success, RIAServices.DomainServices.Validators.MovieValidators.RecentMovieCheck(movie));
+            movie = new Movie { Director = "Ridley Scott", DatePublished = new DateTime(2011, 1, 1) };
+            Assert.Equal(ValidationResult.Success, RIAServices.DomainServices.Validators.MovieValidators.RecentMovieCheck(movie));
+        }
+
+        [Fact]
         public void UnknownOperationsAreRefused()
         {
             Assert.Throws<InvalidOperationException>(() => Database.Query("GetNothing"));

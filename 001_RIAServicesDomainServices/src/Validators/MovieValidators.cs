@@ -50,7 +50,7 @@ namespace RIAServices.DomainServices.Validators
         /// </summary>
         public static ValidationResult RecentMovieCheck(Movie movie)
         {
-            if (movie.Director.Length > 0 && movie.Title.Length > 0
+            if (!string.IsNullOrEmpty(movie.Director) && !string.IsNullOrEmpty(movie.Title)
                 && movie.DatePublished > new DateTime(2010, 1, 1) && string.IsNullOrEmpty(movie.TrailerLocation))
             {
                 // No member names are given, so this error belongs to the whole movie rather than

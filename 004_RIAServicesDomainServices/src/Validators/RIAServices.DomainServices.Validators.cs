@@ -61,9 +61,8 @@ namespace RIAServices.DomainServices.Validators
         /// </summary>
         public static ValidationResult RecentMovieCheck(Movie movie)
         {
-            // Director and Title are dereferenced directly, so this rule assumes both are non-null
-            // when it runs.
-            if (movie.Director.Length > 0 && movie.Title.Length > 0 && 
+            // A Director or Title left unset counts as unknown, like an empty one.
+            if (!string.IsNullOrEmpty(movie.Director) && !string.IsNullOrEmpty(movie.Title) && 
                 movie.DatePublished > new DateTime(2010,1,1) && string.IsNullOrEmpty(movie.TrailerLocation))
             {
                 return new ValidationResult("If you know the director and the title, and the movie is recent, you must fill out a location for the trailer.");

@@ -124,7 +124,7 @@ namespace RIAServices.DomainServices
             base.ValidateMethod("TitleAlreadyExists", parameters);
             // The true argument marks the operation as side-effect free; the result arrives
             // asynchronously through the returned operation or callback.
-            return ((InvokeOperation<bool>)(this.InvokeOperation("TitleAlreadyExists", typeof(bool), parameters, true, callback, userState)));
+            return this.InvokeOperation("TitleAlreadyExists", typeof(bool), parameters, true, callback, userState);
         }
 
         // This stub is here so checking a valid title can be done easily.  No callback is necessary.
@@ -151,13 +151,12 @@ namespace RIAServices.DomainServices
         {
             public MovieDomainContextEntityContainer()
             {
-                // EntitySetOperations.All already covers Add, Edit and Remove; each set allows
-                // every change.
-                this.CreateEntitySet<Category>(EntitySetOperations.Add | EntitySetOperations.Edit | EntitySetOperations.Remove | EntitySetOperations.All);
-                this.CreateEntitySet<Employee>(EntitySetOperations.Add | EntitySetOperations.Edit | EntitySetOperations.Remove | EntitySetOperations.All);
-                this.CreateEntitySet<Member>(EntitySetOperations.Add | EntitySetOperations.Edit | EntitySetOperations.Remove | EntitySetOperations.All);
-                this.CreateEntitySet<Movie>(EntitySetOperations.Add | EntitySetOperations.Edit | EntitySetOperations.Remove | EntitySetOperations.All);
-                this.CreateEntitySet<RentalHistory>(EntitySetOperations.Add | EntitySetOperations.Edit | EntitySetOperations.Remove | EntitySetOperations.All);
+                // Each set allows every change: adding, editing and removing.
+                this.CreateEntitySet<Category>(EntitySetOperations.All);
+                this.CreateEntitySet<Employee>(EntitySetOperations.All);
+                this.CreateEntitySet<Member>(EntitySetOperations.All);
+                this.CreateEntitySet<Movie>(EntitySetOperations.All);
+                this.CreateEntitySet<RentalHistory>(EntitySetOperations.All);
             }
         }
 

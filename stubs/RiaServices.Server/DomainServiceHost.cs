@@ -2,6 +2,7 @@
 // <base>/<namespace and type, '.' replaced by '-'>.svc. GET <svc>/<Query> returns entities,
 // GET <svc>/<Invoke>?name=value returns the value, POST <svc>/SubmitChanges takes a change set;
 // an exception becomes a Fault answer with status 500, an unknown path or operation status 404.
+// Close lets the answers in progress be written before it stops the listener.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +22,8 @@ namespace System.ServiceModel.DomainServices.Hosting
         private readonly Type serviceType;
         private readonly HttpListener listener = new HttpListener();
         private readonly string servicePath;
+        private int answering;
+        private bool closing;
 
         public DomainServiceHost(Type domainServiceType, params Uri[] baseAddresses)
         {
@@ -46,6 +49,11 @@ namespace System.ServiceModel.DomainServices.Hosting
 
         public void Close()
         {
+            lock (listener)
+            {
+                closing = true;
+                while (answering > 0) Monitor.Wait(listener);
+            }
             listener.Close();
         }
 
@@ -61,6 +69,15 @@ namespace System.ServiceModel.DomainServices.Hosting
                 catch (Exception)
                 {
                     return;
+                }
+                lock (listener)
+                {
+                    if (closing)
+                    {
+                        context.Response.Abort();
+                        return;
+                    }
+                    answering++;
                 }
                 ThreadPool.QueueUserWorkItem(_ => Answer(context));
             }
@@ -95,7 +112,15 @@ namespace System.ServiceModel.DomainServices.Hosting
             }
             catch (Exception)
             {
-                // The host was closed or the client went away before the answer was written.
+                // The client went away before the answer was written.
+            }
+            finally
+            {
+                lock (listener)
+                {
+                    answering--;
+                    Monitor.PulseAll(listener);
+                }
             }
         }
 
